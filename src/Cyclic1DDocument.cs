@@ -566,10 +566,9 @@ namespace Cyclic1D
             int iRow = 0;
             // jump over
             strLine = ptplotStream.ReadLine();
-            // The line just before end of stream is counted without being read back, so the final
-            // line of the file is never counted, and the second pass below drops it the same way.
+            // Every line up to end of file is counted, and the second pass below reads them the same way.
             // Both loops must stay in step or the returned count will not match the rows written.
-            while (!ptplotStream.EndOfStream)
+            while (strLine != null)
             {
                 strLine.Trim();
                 iRow++;
@@ -597,7 +596,7 @@ namespace Cyclic1D
             // jump over
             strLine = ptplotStream.ReadLine();
             // read
-            while (!ptplotStream.EndOfStream)
+            while (strLine != null)
             {
                 strLine.Trim();
 

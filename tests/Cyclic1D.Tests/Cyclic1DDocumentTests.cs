@@ -87,6 +87,17 @@ namespace Cyclic1D.Tests
         }
 
         [Fact]
+        public void ReadptplotHistFileCountsAndReadsEveryRow()
+        {
+            string file = WriteFile("history.txt", "DataSet: acc", "0.00 0.10", "0.01 -0.20", "0.02 0.30");
+            double[,] data = new double[3, 2];
+
+            Assert.Equal(3, new Cyclic1DDocument().readptplotHistFile(file, data));
+
+            Assert.Equal(new double[,] { { 0.00, 0.10 }, { 0.01, -0.20 }, { 0.02, 0.30 } }, data);
+        }
+
+        [Fact]
         public void ReadersReportAFileThatCannotBeOpened()
         {
             Cyclic1DDocument doc = new Cyclic1DDocument();
