@@ -490,41 +490,46 @@ namespace Cyclic1D
             }
             catch (Exception e)
             {
-                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Question);
+                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
 
             strLine = "";
 
             int nn = 0;
-            for (int c = 0; c < numCurves; c++)
+            try
             {
-                nn = 0;
-                // jump over
-                strLine = ptplotStream.ReadLine();
-                // Skips header lines until "DataSet:" appears, for at most about 10000 lines; the
-                // header line itself is not kept as data.
-                for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
+                for (int c = 0; c < numCurves; c++)
                 {
+                    nn = 0;
+                    // jump over
                     strLine = ptplotStream.ReadLine();
-                }
-                // read
-                for (i = 0; i < numRows; i++)
-                {
-                    strLine = ptplotStream.ReadLine();
-                    // Trim returns a new string and the result is dropped; the split below with
-                    // RemoveEmptyEntries ignores leading and trailing whitespace anyway.
-                    strLine.Trim();
-                    // A null separator array splits on any whitespace, so columns may be spaced or
-                    // tab separated.
-                    string[] tokens = strLine.Split((string[])null, StringSplitOptions.RemoveEmptyEntries);
+                    // Skips header lines until "DataSet:" appears, for at most about 10000 lines; the
+                    // header line itself is not kept as data.
+                    for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
+                    {
+                        strLine = ptplotStream.ReadLine();
+                    }
+                    // read
+                    for (i = 0; i < numRows; i++)
+                    {
+                        strLine = ptplotStream.ReadLine();
+                        // Trim returns a new string and the result is dropped; the split below with
+                        // RemoveEmptyEntries ignores leading and trailing whitespace anyway.
+                        strLine.Trim();
+                        // A null separator array splits on any whitespace, so columns may be spaced or
+                        // tab separated.
+                        string[] tokens = strLine.Split((string[])null, StringSplitOptions.RemoveEmptyEntries);
 
-                    data[c, i, 0] = Convert.ToDouble(tokens[0]);
-                    data[c, i, 1] = Convert.ToDouble(tokens[1]);    
+                        data[c, i, 0] = Convert.ToDouble(tokens[0]);
+                        data[c, i, 1] = Convert.ToDouble(tokens[1]);    
+                    }
                 }
             }
-
-            ptplotStream.Close();
+            finally
+            {
+                ptplotStream.Close();
+            }
 
             return true;
         }
@@ -548,71 +553,80 @@ namespace Cyclic1D
             }
             catch (Exception e)
             {
-                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Question);
+                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return -1;
             }
 
             strLine = "";
 
-            nn = 0;
-            // jump over
-            strLine = ptplotStream.ReadLine();
-            // nn caps the search at about 10000 lines; the cap does not stop ReadLine returning
-            // null at end of file, in which case IndexOf throws.
-            for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
-            {
-                strLine = ptplotStream.ReadLine();
-            }
             int iRow = 0;
-            // jump over
-            strLine = ptplotStream.ReadLine();
-            // Every line up to end of file is counted, and the second pass below reads them the same way.
-            // Both loops must stay in step or the returned count will not match the rows written.
-            while (strLine != null)
+            try
             {
-                strLine.Trim();
-                iRow++;
+                nn = 0;
+                // jump over
                 strLine = ptplotStream.ReadLine();
+                // nn caps the search at about 10000 lines; the cap does not stop ReadLine returning
+                // null at end of file, in which case IndexOf throws.
+                for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
+                {
+                    strLine = ptplotStream.ReadLine();
+                }
+                // jump over
+                strLine = ptplotStream.ReadLine();
+                // Every line up to end of file is counted, and the second pass below reads them the same way.
+                // Both loops must stay in step or the returned count will not match the rows written.
+                while (strLine != null)
+                {
+                    strLine.Trim();
+                    iRow++;
+                    strLine = ptplotStream.ReadLine();
+                }
             }
-            ptplotStream.Close();
+            finally
+            {
+                ptplotStream.Close();
+            }
             try
             {
                 ptplotStream = new StreamReader(ptplotFile);
             }
             catch (Exception e)
             {
-                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Question);
+                MessageBox.Show("Error in reading file: '" + e + "'", "Cyclic1D", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return -1;
             }
 
-            nn = 0;
-            // jump over
-            strLine = ptplotStream.ReadLine();
-            for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
+            try
             {
+                nn = 0;
+                // jump over
                 strLine = ptplotStream.ReadLine();
+                for (; strLine.IndexOf("DataSet:") < 0 && nn <= 10000; nn++)
+                {
+                    strLine = ptplotStream.ReadLine();
+                }
+                i = 0;
+                // jump over
+                strLine = ptplotStream.ReadLine();
+                // read
+                while (strLine != null)
+                {
+                    strLine.Trim();
+
+                    string[] tokens = strLine.Split((string[])null, StringSplitOptions.RemoveEmptyEntries);
+
+                    data[i, 0] = Convert.ToDouble(tokens[0]);
+                    data[i, 1] = Convert.ToDouble(tokens[1]);
+
+                    i++;
+
+                    strLine = ptplotStream.ReadLine();
+                }
             }
-            i = 0;
-            // jump over
-            strLine = ptplotStream.ReadLine();
-            // read
-            while (strLine != null)
+            finally
             {
-                strLine.Trim();
-
-                string[] tokens = strLine.Split((string[])null, StringSplitOptions.RemoveEmptyEntries);
-
-                data[i, 0] = Convert.ToDouble(tokens[0]);
-                data[i, 1] = Convert.ToDouble(tokens[1]);
-
-                i++;
-
-                strLine = ptplotStream.ReadLine();
+                ptplotStream.Close();
             }
-
-
-
-            ptplotStream.Close();
 
             return iRow;
         }
