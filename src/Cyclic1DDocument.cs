@@ -156,8 +156,8 @@ namespace Cyclic1D
             m_plasticAnalysis = true;
 
             int i;
-            // All ten layer slots get the same defaults, matching the arrayLength of 10 set above.
-            for (i = 0; i < 10; i++)
+            // All ten layer slots get the same defaults.
+            for (i = 0; i < arrayLength; i++)
             {
                 // clay
                 m_userClayMassDensity[i] = 1800;
