@@ -647,7 +647,7 @@ namespace Cyclic1D
             if (Math.Abs(min) < ticklength)
             {
                 // if 0
-                if ((min < 0))
+                if (min < 0)
                 {
                     min = -1 * ticklength;
                 }
